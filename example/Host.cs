@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// The engine's part: builds a scene, runs one frame a line with the keys that the line holds,
+    /// and prints what the player would see and hear.
+    /// </summary>
+    public static class Host
+    {
+        /// <summary>Resets the engine, puts the settings into PlayerPrefs and builds the scene.</summary>
+        public static bool Load(string scene, IEnumerable<string> settings)
+        {
+            if (!Scenes.Names.Contains(scene)) return false;
+            Engine.Reset();
+            foreach (string[] pair in settings.Select(s => s.Split('=', 2)))
+            {
+                if (int.TryParse(pair[1], out int number)) PlayerPrefs.SetInt(pair[0], number);
+                else PlayerPrefs.SetString(pair[0], pair[1]);
+            }
+            Scenes.Build(scene);
+            return true;
+        }
+
+        /// <summary>
+        /// One line: "wait S" runs S seconds of frames, "show [PATH]" prints objects, any other
+        /// line is one frame holding its words as keys. False once a level is asked for.
+        /// </summary>
+        public static bool Run(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string rest = line.Trim().Length > 0 ? line.Trim().Substring(words[0].Length).Trim() : "";
+            if (words.Length > 0 && words[0] == "wait")
+            {
+                for (int i = 0; i < Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime); i++)
+                    if (!Frame()) return false;
+                return true;
+            }
+            if (words.Length > 0 && words[0] == "show")
+            {
+                Show(rest);
+                return true;
+            }
+            Input.Held.UnionWith(words);
+            return Frame();
+        }
+
+        static bool Frame()
+        {
+            Engine.Step();
+            Input.Held.Clear();
+            if (Application.RequestedLevel == null) return true;
+            Engine.Print("LoadLevel " + Application.RequestedLevel);
+            return false;
+        }
+
+        /// <summary>The active objects under path, or all: path, position and what each shows.</summary>
+        public static void Show(string path)
+        {
+            foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && (Engine.PathOf(o) + "/").StartsWith(path.Length > 0 ? path + "/" : "")))
+            {
+                string shown = "";
+                if (o.GetComponent(typeof(Renderer)) is Renderer r) shown += r.enabled ? " renderer on" : " renderer off";
+                if (o.GetComponent(typeof(PackedSprite)) is PackedSprite s) shown += " anim " + (s.anim ?? "static");
+                if (o.GetComponent(typeof(UIControl)) is UIControl c && c.text != null) shown += " text " + c.text;
+                Engine.Print(Engine.PathOf(o) + " " + o.transform.position + shown);
+            }
+        }
+
+        public static void PrintPrefs()
+        {
+            foreach (KeyValuePair<string, object> pref in PlayerPrefs.All)
+                Engine.Print(pref.Key + "=" + pref.Value);
+        }
+    }
+}
