@@ -45,8 +45,20 @@ namespace Example
                 Show(rest);
                 return true;
             }
-            Input.Held.UnionWith(words);
+            if (words.Length > 0 && words[0] == "tap")
+                Tap(rest);
+            else
+                Input.Held.UnionWith(words);
             return Frame();
+        }
+
+        /// <summary>A tap on the control of the object at path, through the scene's UIManager.</summary>
+        static void Tap(string path)
+        {
+            UIControl control = (UIControl)GameObject.Find(path)?.GetComponent(typeof(UIControl));
+            UIManager manager = (UIManager)Engine.Objects.Select(o => o.GetComponent(typeof(UIManager))).FirstOrDefault(c => c != null);
+            if (control && manager) manager.Tap(control);
+            else Engine.Print("nothing to tap at " + path);
         }
 
         static bool Frame()

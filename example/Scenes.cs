@@ -6,7 +6,11 @@ namespace Example
     /// <summary>Each scene's objects, built in code as a scene file would hold them.</summary>
     public static class Scenes
     {
-        public static readonly string[] Names = { "logo" };
+        public static readonly string[] Names = { "logo", "shop" };
+
+        /// <summary>The shop's weapons by index, as EquipWeapon names them, and their notices.</summary>
+        static readonly string[] weapons = { "gelaote", "usp", "shamozhiying", "diyuzuolun", "laifuqiang", "tujibuqiang", "m4a1", "penhuoqi", "liudanqiang", "huojiantong", "m249" };
+        static readonly string[] notices = { "pistol", "M92F", "DE", "Magnam", "M870", "AK47", "M16a1", "FlameThrower", "M79", "M72", "M249" };
 
         public static void Build(string scene)
         {
@@ -15,7 +19,100 @@ namespace Example
                 case "logo":
                     new GameObject("Logo").AddComponent<LogoManage>();
                     break;
+                case "shop":
+                    BuildShop();
+                    break;
             }
+        }
+
+        static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0)
+        {
+            GameObject o = new GameObject(name);
+            o.transform.position = new Vector3(x, y, 0);
+            o.transform.parent = parent;
+            return o;
+        }
+
+        static AudioSource Sound(GameObject o, string clip)
+        {
+            AudioSource source = o.AddComponent<AudioSource>();
+            source.clip = new AudioClip { name = clip };
+            return source;
+        }
+
+        /// <summary>An object with one child a name, each child with a MeshRenderer.</summary>
+        static Transform Holder(string name, params string[] children)
+        {
+            Transform holder = Obj(name).transform;
+            foreach (string child in children)
+                Obj(child, holder).AddComponent<MeshRenderer>();
+            return holder;
+        }
+
+        static PrefabListItem ListItem(string name, string text, string method)
+        {
+            GameObject item = new GameObject(name);
+            UIListItem control = item.AddComponent<UIListItem>();
+            control.text = text;
+            control.methodToInvoke = method;
+            return new PrefabListItem { item = Engine.Prefab(item) };
+        }
+
+        static void BuildShop()
+        {
+            Obj("Main Camera");
+            Sound(Obj("BuySound"), "buy");
+            Obj("DataSettings").AddComponent<DataSettings>();
+            Obj("Color Mask");
+            GameObject list = Obj("Scroll List", null, -0.5f, 0.5f);
+            UIScrollList scrollList = list.AddComponent<UIScrollList>();
+            Obj("Mover", list.transform, -0.5f, 0.5f);
+            Obj("NewbieGuide", list.transform);
+            GameObject flash = Obj("player1FlashButton", null, 0, -0.5f);
+            flash.AddComponent<PackedSprite>();
+            GameObject cursor = Obj("SetWeaponActive");
+            cursor.AddComponent<PackedSprite>();
+            for (int i = 0; i < weapons.Length; i++)
+            {
+                GameObject icon = new GameObject(weapons[i]);
+                icon.AddComponent<UIStateToggleBtn>();
+                Resources.Add("Icons2/" + weapons[i], icon);
+            }
+
+            GameObject music = Obj("Music");
+            Sound(music, "music");
+            GameObject manager = Obj("UIManager");
+            manager.AddComponent<UIManager>().enabled = false;
+            WeaponScene shop = Obj("WeaponScene").AddComponent<WeaponScene>();
+            shop.music = music.AddComponent<Music>();
+            shop.equipAudio = Sound(Obj("EquipSound"), "equip");
+            shop.manager = (UIManager)manager.GetComponent(typeof(UIManager));
+            shop.scrollList = scrollList;
+            GameObject power = Obj("PowerBar"), speed = Obj("SpeedBar");
+            shop.statAnimation = power.AddComponent<Animation>();
+            shop.statMesh = power.AddComponent<SkinnedMeshRenderer>();
+            shop.statAnimation2 = speed.AddComponent<Animation>();
+            shop.statMesh2 = speed.AddComponent<SkinnedMeshRenderer>();
+            shop.powerTextures = Enumerable.Range(0, 5).Select(i => new Texture2D { name = "power" + i }).ToArray();
+            shop.speedTextures = Enumerable.Range(0, 5).Select(i => new Texture2D { name = "speed" + i }).ToArray();
+            shop.playerGameMesh = Obj("PlayButton", null, 0.25f, -0.7f).AddComponent<MeshRenderer>();
+            shop.button1 = Obj("button1", null, 0.1f, -0.5f).transform;
+            shop.button2 = Obj("button2", null, 0.2f, -0.5f).transform;
+            shop.button3 = Obj("button3", null, 0.3f, -0.5f).transform;
+            shop.button4 = Obj("button4", null, 0.4f, -0.5f).transform;
+            shop.digit1 = Obj("digit1").AddComponent<PackedSprite>();
+            shop.digit2 = Obj("digit2").AddComponent<PackedSprite>();
+            shop.digit3 = Obj("digit3").AddComponent<PackedSprite>();
+            shop.digit4 = Obj("digit4").AddComponent<PackedSprite>();
+            shop.digit5 = Obj("digit5").AddComponent<PackedSprite>();
+            shop.weaponNoticeTransform = Holder("WeaponNotice", notices);
+            shop.IsBuyTips = Holder("IsBuyTips", "buybutton01", "buynormal", "buyactive", "quxiaobutton01", "quxiaonormal", "quxiaoactive");
+            shop.NotenoughTips = Holder("NotenoughTips", "notenough");
+            shop.MaxTips = Holder("MaxTips", "slotsfull");
+            shop.FlashButtonMesh = flash.AddComponent<MeshRenderer>();
+            shop.lockedItem = ListItem("locked", "locked", null);
+            shop.normalItems = weapons.Select(w => ListItem(w, "for sale", null)).ToArray();
+            shop.purchasedItems = weapons.Select((w, i) => ListItem(w, "owned", "Select" + i)).ToArray();
         }
     }
 }

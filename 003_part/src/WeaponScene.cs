@@ -1331,7 +1331,8 @@ public class WeaponScene : MonoBehaviour
     /// <summary>
     /// List items are instances named after their prefab plus "(Clone)" under "Scroll List/Mover".
     /// The cursor sits at that item, offset by (-0.08, 0, 0.1). ActiveTransform keeps the last
-    /// Mover found if the lookup fails.
+    /// Mover found if the lookup fails. A locked entry is a copy of lockedItem, so no item has
+    /// that name and the cursor stays where it is.
     /// </summary>
     void SetActiveButton()
     {   
@@ -1339,6 +1340,7 @@ public class WeaponScene : MonoBehaviour
         if (!ActiveTransform || SeclectedWeaponName == null || !ActiveButton) return;
 
         Transform instantiatedWeapon = ActiveTransform.FindChild(SeclectedWeaponName + "(Clone)");
+        if (!instantiatedWeapon) return;
         ActiveButton.position = instantiatedWeapon.position + new Vector3(-0.08f,0 , 0.1f);
         ActiveButton.active = true;
     }
