@@ -48,8 +48,58 @@ namespace Example
             if (words.Length > 0 && words[0] == "tap")
                 Tap(rest);
             else
-                Input.Held.UnionWith(words);
+                for (int i = 0; i < words.Length; i++)
+                {
+                    try
+                    {
+                        if (!Caller(words[i], i + 1 < words.Length ? words[i + 1] : null)) Input.Held.Add(words[i]);
+                        else if (words[i] == "slow") i++;
+                    }
+                    catch (Exception e)
+                    {
+                        Engine.Print(e.GetType().Name + ": " + e.Message);
+                    }
+                }
             return Frame();
+        }
+
+        static T Find<T>(string path) where T : Component => (T)GameObject.Find(path).GetComponent(typeof(T));
+
+        /// <summary>The game's words, standing in for the callers outside these sources.</summary>
+        static bool Caller(string word, string next)
+        {
+            switch (word)
+            {
+                case "shoot":
+                    ShotGunScript gun = Find<ShotGunScript>("Player/Gun");
+                    gun.ShowMuzzleFlash(gun.transform);
+                    return true;
+                case "freeze":
+                    Find<GameLogic>("GameLogic").EnableChronosphere();
+                    return true;
+                case "unfreeze":
+                    Find<GameLogic>("GameLogic").DisableChronosphere();
+                    return true;
+                case "remove":
+                    Find<GameLogic>("GameLogic").RemoveEnemy();
+                    return true;
+                case "clear":
+                    Find<PlayerController>("Player").levelClear = true;
+                    return true;
+                case "slow":
+                    Time.timeScale = float.Parse(next, CultureInfo.InvariantCulture);
+                    return true;
+                case "burst":
+                case "blast":
+                    AIController zombie = (AIController)Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(typeof(AIController))).First(c => c != null);
+                    ZombieEffectDataSettings effects = Find<ZombieEffectDataSettings>("ZombieEffectDataSettings");
+                    Vector3 left = new Vector3(-0.2f, 0.5f, 0), right = new Vector3(0.2f, 0.5f, 0), scale = new Vector3(0.5f, 0.5f, 0.5f);
+                    effects.StartCoroutine(word == "burst"
+                        ? effects.ShowSiWanBaoZhaEffect(0.1f, zombie.transform, zombie.id, left, right, scale)
+                        : effects.ShowBaoZhaEffect(0.1f, zombie.transform, zombie.id, left, right, scale));
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>A tap on the control of the object at path, through the scene's UIManager.</summary>

@@ -6,7 +6,7 @@ namespace Example
     /// <summary>Each scene's objects, built in code as a scene file would hold them.</summary>
     public static class Scenes
     {
-        public static readonly string[] Names = { "logo", "shop" };
+        public static readonly string[] Names = { "logo", "shop", "game", "game2" };
 
         /// <summary>The shop's weapons by index, as EquipWeapon names them, and their notices.</summary>
         static readonly string[] weapons = { "gelaote", "usp", "shamozhiying", "diyuzuolun", "laifuqiang", "tujibuqiang", "m4a1", "penhuoqi", "liudanqiang", "huojiantong", "m249" };
@@ -21,6 +21,10 @@ namespace Example
                     break;
                 case "shop":
                     BuildShop();
+                    break;
+                case "game":
+                case "game2":
+                    BuildGame(scene == "game2");
                     break;
             }
         }
@@ -47,6 +51,50 @@ namespace Example
             foreach (string child in children)
                 Obj(child, holder).AddComponent<MeshRenderer>();
             return holder;
+        }
+
+        /// <summary>A blank prefab with one child, under Resources.</summary>
+        static void Effect(string path)
+        {
+            GameObject effect = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+            Obj("child", effect.transform);
+            Resources.Add(path, effect);
+        }
+
+        static void BuildGame(bool twoPlayers)
+        {
+            GameObject player = Obj("Player", null, 0, -1);
+            player.AddComponent<PlayerController>();
+            GameObject gun = Obj("Gun", player.transform, 0.3f, -0.5f);
+            ShotGunScript shotgun = gun.AddComponent<ShotGunScript>();
+            gun.AddComponent<AudioSource>();
+            shotgun.gunPos = Obj("gunPos", gun.transform, 0.8f, -0.4f).transform;
+            shotgun.bulletPos = Obj("bulletPos", gun.transform, 0.4f, -0.45f).transform;
+            shotgun.reloadAudio = new AudioClip { name = "reload" };
+            shotgun.reloadAudioSlow = new AudioClip { name = "reloadSlow" };
+            if (twoPlayers) Obj("Player2", null, 3, -1).AddComponent<PlayerTwoController>();
+
+            GamePool pool = Obj("Pool").AddComponent<GamePool>();
+            for (int kind = 1; kind <= 15; kind++)
+            {
+                GameObject zombie = new GameObject("zombie" + kind);
+                zombie.AddComponent<AIController>().id = kind;
+                pool.zombiePrefabs[kind - 1] = Engine.Prefab(zombie);
+            }
+            GameObject shell = new GameObject("shell");
+            shell.AddComponent<Rigidbody>();
+            pool.shotgunBulletPrefab = Engine.Prefab(shell);
+
+            Obj("ZombieEffectDataSettings").AddComponent<ZombieEffectDataSettings>();
+            Obj("DataSettings").AddComponent<DataSettings>();
+            Obj("GameLogic").AddComponent<GameLogic>();
+
+            Effect("Npc/data/effect/guaichuansong");
+            for (int id = 1; id <= 15; id++)
+                Effect("Npc/data/effect/guaibaozha/guai" + id.ToString("00") + "baozha");
+            Effect("Npc/data/effect/guaisiwangbaozha01");
+            Effect("Npc/data/effect/guaisiwangbaozha02");
+            Effect("Gun/MuzzleFlash/laifuqianMuzzleFlash");
         }
 
         static PrefabListItem ListItem(string name, string text, string method)

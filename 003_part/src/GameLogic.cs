@@ -92,10 +92,10 @@ public class GameLogic : MonoBehaviour
 		if (howto) 
 			return;
 
-		// With two players the interval comes from spawnTime and spawnTimeStep, and with one
-		// player from the "InTwo" fields. Example at level 7: two players 3 - 0.2 = 2.8 s, one
-		// player 1.5 - 0.3 = 1.2 s.
-		if (isTwoPlayer) {
+		// With one player the interval comes from spawnTime and spawnTimeStep, and with two
+		// players from the "InTwo" fields. Example at level 7: one player 3 - 0.2 = 2.8 s, two
+		// players 1.5 - 0.3 = 1.2 s.
+		if (!isTwoPlayer) {
 			if (level >= 1 && level <= 5)
 				spawnInterval = spawnTime;
 			else if (level >= 6 && level <= 10)

@@ -55,7 +55,7 @@ public class ShotGunScript : MonoBehaviour
 
     public virtual void Reload()
     {
-        if (!(Time.timeScale >= 1))
+        if (Time.timeScale >= 1)
             audioSource.PlayOneShot(reloadAudio);
         else
             audioSource.PlayOneShot(reloadAudioSlow);
