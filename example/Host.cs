@@ -12,11 +12,17 @@ namespace Example
     /// </summary>
     public static class Host
     {
+        /// <summary>The gamepad buttons held in this frame by players 0 and 1, and player 0's left stick.</summary>
+        static readonly List<BXjoystickKey.BX_KEY>[] padKeys = { new List<BXjoystickKey.BX_KEY>(), new List<BXjoystickKey.BX_KEY>() };
+        static readonly HashSet<int> padsSet = new HashSet<int>();
+        static Vector2 stick;
+
         /// <summary>Resets the engine, puts the settings into PlayerPrefs and builds the scene.</summary>
         public static bool Load(string scene, IEnumerable<string> settings)
         {
             if (!Scenes.Names.Contains(scene)) return false;
             Engine.Reset();
+            BXJoystickManage.Instance.Players.Clear();
             foreach (string[] pair in settings.Select(s => s.Split('=', 2)))
             {
                 if (int.TryParse(pair[1], out int number)) PlayerPrefs.SetInt(pair[0], number);
@@ -68,6 +74,19 @@ namespace Example
         /// <summary>The game's words, standing in for the callers outside these sources.</summary>
         static bool Caller(string word, string next)
         {
+            if (word.StartsWith("pad") && word.Length > 5 && word[4] == ':')
+            {
+                padsSet.Add(word[3] - '0');
+                padKeys[word[3] - '0'].Add(Enum.Parse<BXjoystickKey.BX_KEY>(word.Substring(5)));
+                return true;
+            }
+            if (word.StartsWith("stick0:"))
+            {
+                float[] xy = word.Substring(7).Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                padsSet.Add(0);
+                stick = new Vector2(xy[0], xy[1]);
+                return true;
+            }
             switch (word)
             {
                 case "shoot":
@@ -113,8 +132,15 @@ namespace Example
 
         static bool Frame()
         {
+            for (int id = 0; id < 2; id++)
+                if (padsSet.Contains(id) || BXJoystickManage.Instance.Players.ContainsKey(id))
+                    BXJoystickManage.Instance.SetFrame(id, padKeys[id], id == 0 ? stick : Vector2.zero, Vector2.zero);
             Engine.Step();
             Input.Held.Clear();
+            padKeys[0].Clear();
+            padKeys[1].Clear();
+            padsSet.Clear();
+            stick = Vector2.zero;
             if (Application.RequestedLevel == null) return true;
             Engine.Print("LoadLevel " + Application.RequestedLevel);
             return false;

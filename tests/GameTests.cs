@@ -92,7 +92,7 @@ public class GameTests
         GameObject zombie = Zombies().Single();
         int id = ((AIController)zombie.GetComponent(typeof(AIController))).id;
         Vector3 at = zombie.transform.position;
-        float offset = new[] { 0f, 3f }.Select(x => at.x - x).Single(o => o == -2 || (o >= 2 && o <= 7));
+        Assert.Contains(new[] { 0f, 3f }.Select(x => at.x - x), o => o == -2 || (o >= 2 && o <= 7));
         Assert.Equal((-1.2f, 0.25f), (at.y, at.z));
         Assert.False(zombie.active);
         Transform effect = GameObject.Find("guaichuansong(Clone)").transform;

@@ -160,4 +160,15 @@ public class ShopTests
         Host.Run("q");
         Assert.Equal("MenuScene2", Application.RequestedLevel);
     }
+
+    [Fact]
+    public void ThePadBuysEquipsAndGoesBack()
+    {
+        Open("money=5000", "weapon1=1");
+        Press("pad0:KEY_POV_LEFT", "", "stick0:0,0.9", "pad0:KEY_B", "pad0:KEY_Y", "pad0:KEY_A");
+        Assert.Equal(2, PlayerPrefs.GetInt("weapon1"));
+        Assert.Equal(new[] { "usp(Clone)" }, Children("button1"));
+        Host.Run("pad1:KEY_START");
+        Assert.Equal("MenuScene2", Application.RequestedLevel);
+    }
 }
