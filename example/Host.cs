@@ -34,7 +34,8 @@ namespace Example
 
         /// <summary>
         /// One line: "wait S" runs S seconds of frames, "show [PATH]" prints objects, any other
-        /// line is one frame holding its words as keys. False once a level is asked for.
+        /// line is one frame: "tap PATH", or words that are keys, pad input or the game callers'
+        /// stand-ins. False once a level is asked for.
         /// </summary>
         public static bool Run(string line)
         {

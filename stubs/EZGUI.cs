@@ -32,7 +32,7 @@ public class UIManager : MonoBehaviour
     public void Tap(UIControl control)
     {
         if (enabled && !locked && control.scriptWithMethodToInvoke)
-            control.scriptWithMethodToInvoke.gameObject.SendMessage(control.methodToInvoke);
+            Engine.Call(control.scriptWithMethodToInvoke, control.methodToInvoke);
     }
 }
 
