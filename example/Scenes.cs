@@ -129,12 +129,12 @@ namespace Example
 
             GameObject music = Obj("Music");
             Sound(music, "music");
-            GameObject manager = Obj("UIManager");
-            manager.AddComponent<UIManager>().enabled = false;
+            UIManager manager = Obj("UIManager").AddComponent<UIManager>();
+            manager.enabled = false;
             WeaponScene shop = Obj("WeaponScene").AddComponent<WeaponScene>();
             shop.music = music.AddComponent<Music>();
             shop.equipAudio = Sound(Obj("EquipSound"), "equip");
-            shop.manager = (UIManager)manager.GetComponent(typeof(UIManager));
+            shop.manager = manager;
             shop.scrollList = scrollList;
             GameObject power = Obj("PowerBar"), speed = Obj("SpeedBar");
             shop.statAnimation = power.AddComponent<Animation>();
