@@ -70,7 +70,8 @@ namespace Example
             return Frame();
         }
 
-        static T Find<T>(string path) where T : Component => (T)GameObject.Find(path).GetComponent(typeof(T));
+        /// <summary>The component of type T on the object at path.</summary>
+        public static T Find<T>(string path) where T : Component => (T)GameObject.Find(path).GetComponent(typeof(T));
 
         /// <summary>The game's words, standing in for the callers outside these sources.</summary>
         static bool Caller(string word, string next)

@@ -7,8 +7,6 @@ using Xunit;
 
 public class GameTests
 {
-    static T Find<T>(string path) where T : Component => (T)GameObject.Find(path).GetComponent(typeof(T));
-
     /// <summary>Runs frames until the given second and gives the times at which teleport effects appeared.</summary>
     static List<float> SpawnTimes(float until)
     {
@@ -50,11 +48,11 @@ public class GameTests
     {
         Play.Start(scene, "level=1");
         Host.Run("");
-        DataSettings settings = Find<DataSettings>("DataSettings");
+        DataSettings settings = Host.Find<DataSettings>("DataSettings");
         settings.maxEnemyNumber = scene == "game" ? 2 : 20;
         settings.maxEnemyNumberInTwo = scene == "game2" ? 2 : 20;
         Assert.Equal(2, SpawnTimes(20).Count);
-        Find<GameLogic>("GameLogic").RemoveEnemy();
+        Host.Find<GameLogic>("GameLogic").RemoveEnemy();
         // Zombies count once their teleport is over, so one more may come in that time.
         Assert.NotEmpty(SpawnTimes(Time.time + 1.5f));
         Assert.Empty(SpawnTimes(40));
@@ -77,7 +75,7 @@ public class GameTests
     {
         Play.Start("game2", "level=1");
         Host.Run("");
-        ZombieEffectDataSettings effects = Find<ZombieEffectDataSettings>("ZombieEffectDataSettings");
+        ZombieEffectDataSettings effects = Host.Find<ZombieEffectDataSettings>("ZombieEffectDataSettings");
         effects.GuaiChuanSongEffectPos_L = new Vector3(0, 1, 0);
         effects.GuaiChuanSongEffectScale_Kind1 = Vector3.one * 1;
         effects.GuaiChuanSongEffectScale_Kind2 = Vector3.one * 2;
@@ -140,8 +138,8 @@ public class GameTests
     {
         Play.Start("game");
         Host.Run("");
-        GamePool pool = Find<GamePool>("Pool");
-        ZombieEffectDataSettings effects = Find<ZombieEffectDataSettings>("ZombieEffectDataSettings");
+        GamePool pool = Host.Find<GamePool>("Pool");
+        ZombieEffectDataSettings effects = Host.Find<ZombieEffectDataSettings>("ZombieEffectDataSettings");
         effects.GuaiSiWanBaoZha01DestroyTime = 0.5f;
         effects.GuaiSiWanBaoZha02DestroyTime = 1f;
         effects.GuaiBaoZha01DestroyTime = 1.5f;
