@@ -84,8 +84,8 @@ public class ShopTests
         Assert.False(Shown("IsBuyTips/quxiaoactive"));
         Assert.Equal(1, PlayerPrefs.GetInt("weapon1"));
 
-        // The cancel choice stays picked when the pop-up opens again, so left picks buy.
-        Press("k", "left", "k");
+        // The pop-up opens again on buy, so confirming straight away buys.
+        Press("k", "k");
         Assert.Equal(4000, PlayerPrefs.GetInt("money"));
         Assert.Equal(2, PlayerPrefs.GetInt("weapon1"));
         Assert.Equal(new[] { null, "0", "0", "0", "4" }, new[] { "digit1", "digit2", "digit3", "digit4", "digit5" }.Select(Anim));

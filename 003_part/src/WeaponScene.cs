@@ -782,6 +782,7 @@ public class WeaponScene : MonoBehaviour
             showNotenoughTipsWindow(true);
         } else 
         {	
+			buyOptionIndex = 0;
 			showIsBuyTipsWindow(true,0);
         }
 
