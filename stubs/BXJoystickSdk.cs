@@ -45,17 +45,17 @@ public class BXJoystickManage
         p.rightStick = rightStick;
     }
 
-    public bool GetButtonDown(BXjoystickKey.BX_KEY key, int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.down.Contains(key);
-    public bool GetButtonUp(BXjoystickKey.BX_KEY key, int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.up.Contains(key);
-    public bool GetButton(BXjoystickKey.BX_KEY key, int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.held.Contains(key);
-    public Vector2 GetLeftStickAxis(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) ? p.leftStick : Vector2.zero;
-    public Vector2 GetRightStickAxis(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) ? p.rightStick : Vector2.zero;
+    public bool GetButtonDown(BXjoystickKey.BX_KEY key, int playerId) => getPlayerById(playerId)?.down.Contains(key) ?? false;
+    public bool GetButtonUp(BXjoystickKey.BX_KEY key, int playerId) => getPlayerById(playerId)?.up.Contains(key) ?? false;
+    public bool GetButton(BXjoystickKey.BX_KEY key, int playerId) => getPlayerById(playerId)?.held.Contains(key) ?? false;
+    public Vector2 GetLeftStickAxis(int playerId) => getPlayerById(playerId)?.leftStick ?? Vector2.zero;
+    public Vector2 GetRightStickAxis(int playerId) => getPlayerById(playerId)?.rightStick ?? Vector2.zero;
     public BXPlayer getPlayerById(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) ? p : null;
 
-    public bool GetLeftAxisUiUp(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.uiUp;
-    public bool GetLeftAxisUiDown(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.uiDown;
-    public bool GetLeftAxisUiLeft(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.uiLeft;
-    public bool GetLeftAxisUiRight(int playerId) => Players.TryGetValue(playerId, out BXPlayer p) && p.uiRight;
+    public bool GetLeftAxisUiUp(int playerId) => getPlayerById(playerId)?.uiUp ?? false;
+    public bool GetLeftAxisUiDown(int playerId) => getPlayerById(playerId)?.uiDown ?? false;
+    public bool GetLeftAxisUiLeft(int playerId) => getPlayerById(playerId)?.uiLeft ?? false;
+    public bool GetLeftAxisUiRight(int playerId) => getPlayerById(playerId)?.uiRight ?? false;
 
     /// <summary>A menu direction is set when the left stick has passed half way that way since the call before; y below 0 is up.</summary>
     public void updateUIAxis()
