@@ -22,14 +22,17 @@ public class ShopTests
         }
     }
 
-    static string[] Children(string path) =>
-        Enumerable.Range(0, GameObject.Find(path).transform.childCount).Select(i => GameObject.Find(path).transform.GetChild(i).name).ToArray();
+    static string[] Children(string path)
+    {
+        Transform parent = GameObject.Find(path).transform;
+        return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).name).ToArray();
+    }
 
-    static bool Shown(string path) => ((Renderer)GameObject.Find(path).GetComponent(typeof(Renderer))).enabled;
+    static bool Shown(string path) => Host.Find<Renderer>(path).enabled;
 
-    static string Anim(string path) => ((PackedSprite)GameObject.Find(path).GetComponent(typeof(PackedSprite))).anim;
+    static string Anim(string path) => Host.Find<PackedSprite>(path).anim;
 
-    static string Text(string path) => ((UIControl)GameObject.Find(path).GetComponent(typeof(UIControl))).text;
+    static string Text(string path) => Host.Find<UIControl>(path).text;
 
     [Fact]
     public void OpensFromTheSavedPrefs()
@@ -54,9 +57,9 @@ public class ShopTests
     {
         Open("weapon0=2", "weapon1=1");
         Press("left", "down");
-        DataSettings settings = (DataSettings)GameObject.Find("DataSettings").GetComponent(typeof(DataSettings));
-        Assert.Equal("power" + settings.selectWeapon1_Power, ((Renderer)GameObject.Find("PowerBar").GetComponent(typeof(Renderer))).material.mainTexture.name);
-        Assert.Equal("speed" + settings.selectWeapon1_Speed, ((Renderer)GameObject.Find("SpeedBar").GetComponent(typeof(Renderer))).material.mainTexture.name);
+        DataSettings settings = Host.Find<DataSettings>("DataSettings");
+        Assert.Equal("power" + settings.selectWeapon1_Power, Host.Find<Renderer>("PowerBar").material.mainTexture.name);
+        Assert.Equal("speed" + settings.selectWeapon1_Speed, Host.Find<Renderer>("SpeedBar").material.mainTexture.name);
         Assert.True(Shown("WeaponNotice/M92F"));
         Assert.False(Shown("WeaponNotice/pistol"));
         Vector3 cursor = GameObject.Find("SetWeaponActive").transform.position;
@@ -89,7 +92,7 @@ public class ShopTests
         Assert.Equal(4000, PlayerPrefs.GetInt("money"));
         Assert.Equal(2, PlayerPrefs.GetInt("weapon1"));
         Assert.Equal(new[] { null, "0", "0", "0", "4" }, new[] { "digit1", "digit2", "digit3", "digit4", "digit5" }.Select(Anim));
-        UIListItem entry = ((UIScrollList)GameObject.Find("Scroll List").GetComponent(typeof(UIScrollList))).GetItem(1);
+        UIListItem entry = Host.Find<UIScrollList>("Scroll List").GetItem(1);
         Assert.Equal(("usp(Clone)", "owned"), (entry.name, entry.text));
         Assert.Contains("play buy on BuySound", Play.Output());
 
