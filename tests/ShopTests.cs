@@ -109,7 +109,7 @@ public class ShopTests
     [Fact]
     public void EquippingFillsTheFirstFreeSlotOnceUntilTheSlotsAreFull()
     {
-        Open("weapon0=2", "weapon1=2", "weapon2=2", "weapon3=2", "weapon4=2");
+        Open("money=9000", "weapon0=2", "weapon1=2", "weapon2=2", "weapon3=2", "weapon4=2");
         Press("left", "k", "k");
         Assert.Equal(new[] { "gelaote(Clone)" }, Children("button1"));
         Assert.Empty(Children("button2"));
@@ -119,6 +119,11 @@ public class ShopTests
         Assert.False(Shown("MaxTips/slotsfull"));
         Press("down", "k");
         Assert.True(Shown("MaxTips/slotsfull"));
+
+        // Confirming closes the pop-up and does not buy the owned weapon again.
+        Press("k");
+        Assert.False(Shown("MaxTips/slotsfull"));
+        Assert.Equal(9000, PlayerPrefs.GetInt("money"));
     }
 
     [Fact]

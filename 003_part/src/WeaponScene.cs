@@ -789,11 +789,11 @@ public class WeaponScene : MonoBehaviour
     }
 
     /// <summary>
-    /// The price is checked again because this runs on confirm, after the pop-up.
+    /// The status and price are checked again because this runs on confirm, after any pop-up.
     /// </summary>
     public virtual void IsBuyWeapon() 
     {
-        if (GetPrice(selectedWeapon) > money)
+        if (itemStatus[selectedWeapon] != 1 || GetPrice(selectedWeapon) > money)
             return;
 
         buyAudio.Play();
@@ -1017,8 +1017,8 @@ public class WeaponScene : MonoBehaviour
             else if (bIsWindow)
             {
                 // The same press closes whichever pop-up is open. With buyOptionIndex at 0 this
-                // calls IsBuyWeapon, whose own price check makes it do nothing when money is
-                // short.
+                // calls IsBuyWeapon, whose own status and price checks make it do nothing for a
+                // weapon not for sale or when money is short.
                 SetBuyOption();
                 showNotenoughTipsWindow(false);
                 showMaxTipsWindow(false);
