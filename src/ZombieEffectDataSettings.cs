@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -131,11 +130,11 @@ public class ZombieEffectDataSettings : MonoBehaviour
             // Ids below 10 get a leading zero in the resource path, so id 3 loads
             // "Npc/data/effect/guaibaozha/guai03baozha" and id 12 loads "guai12baozha". A negative
             // id also takes this branch.
-            Effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Npc/data/effect/guaibaozha/guai0", id), "baozha"), typeof(GameObject)), pos, Quaternion.identity);
+            Effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Npc/data/effect/guaibaozha/guai0" + id + "baozha", typeof(GameObject)), pos, Quaternion.identity);
         }
         else if (id >= 10)
         {
-            Effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Npc/data/effect/guaibaozha/guai", id), "baozha"), typeof(GameObject)), pos, Quaternion.identity);
+            Effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Npc/data/effect/guaibaozha/guai" + id + "baozha", typeof(GameObject)), pos, Quaternion.identity);
         }
         // Parenting makes the effect follow the enemy while it plays. Destroying the enemy first
         // also destroys the effect.
