@@ -835,16 +835,16 @@ public class WeaponScene : MonoBehaviour
 
         if (m_fChangeKeydown > 0) m_fChangeKeydown -= Time.deltaTime;
 
-        p1LeftAxis = BXJoystick.GetLeftStickAxis(0);
-        if(BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_START, 0) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_START, 1)
-            || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_BACK, 0) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_BACK, 1) || Input.GetKey("q"))
+        p1LeftAxis = BXJoystick.GetLeftStickAxis(BXJoystick.PLAYER_1);
+        if(BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_START, BXJoystick.PLAYER_1) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_START, BXJoystick.PLAYER_2)
+            || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_BACK, BXJoystick.PLAYER_1) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_BACK, BXJoystick.PLAYER_2) || Input.GetKey("q"))
         {
             BackToMenu();
         }
 
         //go left
-        if (BXJoystick.isUIKeyLeft(0) || (p1LeftAxis.x == -1 && m_fChangeKeydown <= 0) || 
-            (Input.GetKey(KeyCode.LeftArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_LEFT, 0) )
+        if (BXJoystick.isUIKeyLeft(BXJoystick.PLAYER_1) || (p1LeftAxis.x == -1 && m_fChangeKeydown <= 0) || 
+            (Input.GetKey(KeyCode.LeftArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_LEFT, BXJoystick.PLAYER_1) )
         {
             if (!bIsPlayGame && !bIsMaxWindow)
             {
@@ -879,8 +879,8 @@ public class WeaponScene : MonoBehaviour
             }
         }
         //go right
-        if (BXJoystick.isUIKeyRight(0) || ((p1LeftAxis.x >= 0.8f && p1LeftAxis.x <= 1) && m_fChangeKeydown <= 0) ||
-            (Input.GetKey(KeyCode.RightArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_RIGHT, 0))
+        if (BXJoystick.isUIKeyRight(BXJoystick.PLAYER_1) || ((p1LeftAxis.x >= 0.8f && p1LeftAxis.x <= 1) && m_fChangeKeydown <= 0) ||
+            (Input.GetKey(KeyCode.RightArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_RIGHT, BXJoystick.PLAYER_1))
         {
             if (!bIsPlayGame && !bIsMaxWindow)
             {
@@ -917,8 +917,8 @@ public class WeaponScene : MonoBehaviour
             }
         }
 
-        if (BXJoystick.isUIKeyUp(0) || (p1LeftAxis.y == -1 && m_fChangeKeydown <= 0) ||
-            (Input.GetKey(KeyCode.UpArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_UP, 0))
+        if (BXJoystick.isUIKeyUp(BXJoystick.PLAYER_1) || (p1LeftAxis.y == -1 && m_fChangeKeydown <= 0) ||
+            (Input.GetKey(KeyCode.UpArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_UP, BXJoystick.PLAYER_1))
         {
             if (!bIsWindow)
             {
@@ -962,8 +962,8 @@ public class WeaponScene : MonoBehaviour
             }
         }
 
-        if (BXJoystick.isUIKeyDown(0) || ((p1LeftAxis.y >= 0.8f && p1LeftAxis.y <= 1) && m_fChangeKeydown <= 0) || 
-            (Input.GetKey(KeyCode.DownArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_DOWN, 0)) 
+        if (BXJoystick.isUIKeyDown(BXJoystick.PLAYER_1) || ((p1LeftAxis.y >= 0.8f && p1LeftAxis.y <= 1) && m_fChangeKeydown <= 0) || 
+            (Input.GetKey(KeyCode.DownArrow) && m_fChangeKeydown <= 0) || BXJoystick.GetButtonUp(BXjoystickKey.BX_KEY.KEY_POV_DOWN, BXJoystick.PLAYER_1)) 
         {
             if (!bIsWindow)
             {
@@ -1005,8 +1005,8 @@ public class WeaponScene : MonoBehaviour
 
         // A (GetButton) and the k key act while held, not on press. The 0.3 s timer limits them to
         // one action per 0.3 s.
-        if (BXJoystick.GetButton(BXjoystickKey.BX_KEY.KEY_A, 0) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_B, 0) || 
-            BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_Y, 0) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_Y, 1) || Input.GetKey("k")) 
+        if (BXJoystick.GetButton(BXjoystickKey.BX_KEY.KEY_A, BXJoystick.PLAYER_1) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_B, BXJoystick.PLAYER_1) || 
+            BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_Y, BXJoystick.PLAYER_1) || BXJoystick.GetButtonDown(BXjoystickKey.BX_KEY.KEY_Y, BXJoystick.PLAYER_2) || Input.GetKey("k")) 
         {
             if (m_fChangeKeydown > 0) return;
 
