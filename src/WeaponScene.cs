@@ -364,50 +364,50 @@ public class WeaponScene : MonoBehaviour
         {
             // Integer division drops the last digit, so this is the remainder. For 12345: 12345 -
             // 12340 = 5, and target becomes 1234.
-            d5 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d5 = target - (target / 10) * 10;
+            target = target / 10;
             
-            d4 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d4 = target - (target / 10) * 10;
+            target = target / 10;
             
-            d3 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d3 = target - (target / 10) * 10;
+            target = target / 10;
 
-            d2 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d2 = target - (target / 10) * 10;
+            target = target / 10;
 
             d1 = target;
             
             
         } else if (target >= 1000 && target <= 9999) 
         {
-            d4 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d4 = target - (target / 10) * 10;
+            target = target / 10;
 
-            d3 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d3 = target - (target / 10) * 10;
+            target = target / 10;
 
-            d2 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d2 = target - (target / 10) * 10;
+            target = target / 10;
 
             d1 = target;
             
             
         } else if (target >= 100 && target <= 999) 
         {
-            d3 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d3 = target - (target / 10) * 10;
+            target = target / 10;
 
-            d2 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d2 = target - (target / 10) * 10;
+            target = target / 10;
 
             d1 = target;
             
             
         } else if (target >= 10 && target <= 99) 
         {
-            d2 = target - Mathf.FloorToInt((target / 10) * 10);
-            target = Mathf.FloorToInt((target / 10));
+            d2 = target - (target / 10) * 10;
+            target = target / 10;
             d1 = target;
             
         } else if (target >= 0 && target <= 9)
@@ -471,7 +471,7 @@ public class WeaponScene : MonoBehaviour
         {
             // Each child holds one notice, and only the one whose renderer name equals name is
             // shown. A name with no match hides them all.
-            MeshRenderer notice = (MeshRenderer)((Transform)weaponNoticeTransform.GetChild(i)).GetComponentInChildren(typeof(MeshRenderer));
+            MeshRenderer notice = (MeshRenderer)weaponNoticeTransform.GetChild(i).GetComponentInChildren(typeof(MeshRenderer));
             if (notice.name == name) 
             {
                 notice.enabled = true;
@@ -492,8 +492,8 @@ public class WeaponScene : MonoBehaviour
     {
         selectedWeapon = 0;
         UpdateBuyAndEquipButton();
-        statMesh.material.mainTexture = (Texture)powerTextures[m_DataSettings.selectWeapon0_Power];
-        statMesh2.material.mainTexture = (Texture)speedTextures[m_DataSettings.selectWeapon0_Speed];
+        statMesh.material.mainTexture = powerTextures[m_DataSettings.selectWeapon0_Power];
+        statMesh2.material.mainTexture = speedTextures[m_DataSettings.selectWeapon0_Speed];
         // Stop then Play restarts the bar animation from the start even while it is already
         // playing.
         statAnimation.Stop();
@@ -1043,7 +1043,7 @@ public class WeaponScene : MonoBehaviour
         for (int i = 0; i < IsBuyTips.childCount; i++) 
         {   
         
-            MeshRenderer notice = (MeshRenderer)((Transform)IsBuyTips.GetChild(i)).GetComponentInChildren(typeof(MeshRenderer));
+            MeshRenderer notice = (MeshRenderer)IsBuyTips.GetChild(i).GetComponentInChildren(typeof(MeshRenderer));
 
             if(bIsShow)
             {
@@ -1103,7 +1103,7 @@ public class WeaponScene : MonoBehaviour
         for (int i = 0; i < NotenoughTips.childCount; i++) 
         {   
 
-            MeshRenderer notice = (MeshRenderer)((Transform)NotenoughTips.GetChild(i)).GetComponentInChildren(typeof(MeshRenderer));
+            MeshRenderer notice = (MeshRenderer)NotenoughTips.GetChild(i).GetComponentInChildren(typeof(MeshRenderer));
             if(bIsShow)
             {
                 bIsWindow = true;
@@ -1129,7 +1129,7 @@ public class WeaponScene : MonoBehaviour
         for (int i = 0; i < MaxTips.childCount; i++) 
         {   
 
-            MeshRenderer notice = (MeshRenderer)((Transform)MaxTips.GetChild(i)).GetComponentInChildren(typeof(MeshRenderer));
+            MeshRenderer notice = (MeshRenderer)MaxTips.GetChild(i).GetComponentInChildren(typeof(MeshRenderer));
             if(bIsShow)
             {
                 bIsWindow = true;

@@ -35,11 +35,6 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion { w = 1 };
     }
 
-    public static class Mathf
-    {
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-    }
-
     public static class Random
     {
         static readonly System.Random random = new System.Random();
