@@ -39,10 +39,7 @@ public class ShotGunScript : MonoBehaviour
 
     public virtual void ShowMuzzleFlash(Transform transform)
     {
-        var puffGO = default(GameObject);
-        var position = default(Vector3);
-        position = gunPos.position;
-        puffGO = (GameObject) Instantiate(Resources.Load("Gun/MuzzleFlash/" + GunFlashName, typeof(GameObject)), position, Quaternion.identity);
+        GameObject puffGO = (GameObject) Instantiate(Resources.Load("Gun/MuzzleFlash/" + GunFlashName, typeof(GameObject)), gunPos.position, Quaternion.identity);
         // The flash is parented to the argument's parent, not this gun's parent.
         puffGO.transform.parent = transform.parent;
         var localScale = puffGO.transform.localScale;
@@ -64,8 +61,7 @@ public class ShotGunScript : MonoBehaviour
 
     public virtual IEnumerator CreateShotgunBullet()
     {
-        var bullet = default(GameObject);
-        bullet = gamePool.InitializeShotgunBullet(bulletPos.position);
+        GameObject bullet = gamePool.InitializeShotgunBullet(bulletPos.position);
         // The x push is multiplied by the parent's x scale, so the shell flies toward the side the
         // character faces. A scale of -1 gives -5 to -10. The integer Range(-5, 5) offsets the
         // push point by -5 to 4.

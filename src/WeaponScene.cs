@@ -1180,10 +1180,8 @@ public class WeaponScene : MonoBehaviour
     /// Only x moves, to the slot's x minus a per-slot offset. Any index outside 0 to 3 leaves the
     /// highlight where it is.
     /// </summary>
-    void SetflashButton(int pos)
+    void SetflashButton(int index)
     {
-        int index = pos;
-
         if (index == 0 )
         {
             if(button1)
@@ -1258,25 +1256,23 @@ public class WeaponScene : MonoBehaviour
             
         }
 
-        int index = unloadOptionIndex;
-
         // The buttonScript0x fields keep whatever an earlier call fetched, even after the count
         // drops. A button that was shifted down had its method renamed, so matching the name keeps
         // a leftover reference from removing the wrong slot.
-        if (index == 0 )
+        if (unloadOptionIndex == 0 )
         {
             if(buttonScript01 && buttonScript01.methodToInvoke == "Unequip1") Unequip1();
         }
-        else if (index == 1)
+        else if (unloadOptionIndex == 1)
         {
             if(buttonScript02 && buttonScript02.methodToInvoke == "Unequip2") Unequip2();
         }
-        else if (index == 2)
+        else if (unloadOptionIndex == 2)
         {
              if(buttonScript03 && buttonScript03.methodToInvoke == "Unequip3") Unequip3();
 
         }
-        else if (index == unloadOptionIndexAll)
+        else if (unloadOptionIndex == unloadOptionIndexAll)
         {
                 // unloadOptionIndexAll is 3, so this branch is the fourth slot.
                 if(buttonScript04 && buttonScript04.methodToInvoke == "Unequip4") Unequip4();
@@ -1355,9 +1351,7 @@ public class WeaponScene : MonoBehaviour
     /// </summary>
     void SetMenuOption()
     {
-        int index = OptionIndex;
-
-        if (index == OptionIndexAll )
+        if (OptionIndex == OptionIndexAll )
         {
             LoadScene(true);
         }
@@ -1377,13 +1371,11 @@ public class WeaponScene : MonoBehaviour
     /// </summary>
     void SetBuyOption()
     {
-        int index = buyOptionIndex;
-
-        if (index == 0 )
+        if (buyOptionIndex == 0 )
         {
             IsBuyWeapon();
         }
-        else if (index == 1)
+        else if (buyOptionIndex == 1)
         {
 
         }
