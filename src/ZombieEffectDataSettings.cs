@@ -53,8 +53,7 @@ public class ZombieEffectDataSettings : MonoBehaviour
 
     public virtual void ShowChuanSongEffect(Transform guaiTransform, int id)
     {
-        GameObject gameObject = null;
-        Vector3 position = default(Vector3);
+        Vector3 position;
         // A local X scale of exactly 1 selects the left offset. Any other value, including -1 or a
         // scaled enemy, selects the right one.
         if (guaiTransform.localScale.x == 1f)
@@ -65,7 +64,7 @@ public class ZombieEffectDataSettings : MonoBehaviour
         {
             position = guaiTransform.position + this.GuaiChuanSongEffectPos_R;
         }
-        gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Npc/data/effect/guaichuansong", typeof(GameObject)), position, Quaternion.identity);
+        GameObject effect = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Npc/data/effect/guaichuansong", typeof(GameObject)), position, Quaternion.identity);
         switch (id)
         {
             case 1:
@@ -73,7 +72,7 @@ public class ZombieEffectDataSettings : MonoBehaviour
             case 11:
                 // Only the first child is scaled. The prefab must have at least one child, or
                 // GetChild throws.
-                gameObject.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind1;
+                effect.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind1;
                 break;
 
             default:
@@ -87,27 +86,27 @@ public class ZombieEffectDataSettings : MonoBehaviour
                         {
                             if (id == 5 || id == 10 || id == 15)
                             {
-                                gameObject.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind5;
+                                effect.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind5;
                             }
                         }
                         else
                         {
-                            gameObject.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind4;
+                            effect.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind4;
                         }
                     }
                     else
                     {
-                        gameObject.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind3;
+                        effect.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind3;
                     }
                 }
                 else
                 {
-                    gameObject.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind2;
+                    effect.transform.GetChild(0).localScale = this.GuaiChuanSongEffectScale_Kind2;
                 }
                 break;
         }
         // The effect is not parented, so it stays where the enemy appeared.
-        UnityEngine.Object.Destroy(gameObject, this.GuaiChuanSongEffectDestroyTime);
+        UnityEngine.Object.Destroy(effect, this.GuaiChuanSongEffectDestroyTime);
     }
 
     public virtual IEnumerator ShowSiWanBaoZhaEffect(float time, Transform guaiTransform, int id, Vector3 GuaiSiWanBaoZhaPos_L, Vector3 GuaiSiWanBaoZhaPos_R, Vector3 GuaiSiWanBaoZhaScale)
