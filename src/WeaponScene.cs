@@ -63,7 +63,7 @@ public class WeaponScene : MonoBehaviour
     
     private int money;
 
-    private int[] equipedItems;
+    private int[] equippedItems;
     private int[] itemStatus;
     
     private Transform mask;
@@ -123,7 +123,7 @@ public class WeaponScene : MonoBehaviour
     private UIStateToggleBtn buttonScript03;
     private UIStateToggleBtn buttonScript04;
     private Transform ActiveTransform;
-    private string SeclectedWeaponName = string.Empty;
+    private string SelectedWeaponName = string.Empty;
 
     public virtual void Awake() 
     {
@@ -483,7 +483,7 @@ public class WeaponScene : MonoBehaviour
     }
     
     /// <summary>
-    /// Each SelectN must agree with the same index elsewhere. SeclectedWeaponName must equal the
+    /// Each SelectN must agree with the same index elsewhere. SelectedWeaponName must equal the
     /// list item's prefab name, since SetActiveButton looks up that name + "(Clone)". It must also
     /// equal EquipWeapon's name for that index. The stat values from DataSettings index
     /// powerTextures and speedTextures and must be in range.
@@ -502,7 +502,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("pistol");
-        SeclectedWeaponName = "gelaote";
+        SelectedWeaponName = "gelaote";
     }
     
     public virtual void Select1() 
@@ -517,7 +517,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M92F");
-        SeclectedWeaponName = "usp";
+        SelectedWeaponName = "usp";
     }
     
     public virtual void Select2() 
@@ -532,7 +532,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("DE");
-        SeclectedWeaponName = "shamozhiying";
+        SelectedWeaponName = "shamozhiying";
     }
     
     public virtual void Select3() 
@@ -547,7 +547,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("Magnam");
-        SeclectedWeaponName = "diyuzuolun";
+        SelectedWeaponName = "diyuzuolun";
     }
     
     public virtual void Select4() 
@@ -562,7 +562,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M870");
-        SeclectedWeaponName = "laifuqiang";
+        SelectedWeaponName = "laifuqiang";
     }
     
     public virtual void Select5() 
@@ -577,7 +577,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("AK47");
-        SeclectedWeaponName = "tujibuqiang";
+        SelectedWeaponName = "tujibuqiang";
     }
     
     public virtual void Select6() 
@@ -592,7 +592,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M16a1");
-        SeclectedWeaponName = "m4a1";
+        SelectedWeaponName = "m4a1";
     }
     
     public virtual void Select7() 
@@ -607,7 +607,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("FlameThrower");
-        SeclectedWeaponName = "penhuoqi";
+        SelectedWeaponName = "penhuoqi";
     }
     
     public virtual void Select8() 
@@ -622,7 +622,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M79");
-        SeclectedWeaponName = "liudanqiang";
+        SelectedWeaponName = "liudanqiang";
     }
     
     public virtual void Select9() 
@@ -637,7 +637,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M72");
-        SeclectedWeaponName = "huojiantong";
+        SelectedWeaponName = "huojiantong";
     }
     
     public virtual void Select10() 
@@ -652,7 +652,7 @@ public class WeaponScene : MonoBehaviour
         statAnimation2.Play();
 
         selectedWeaponNotice("M249");
-        SeclectedWeaponName = "m249";
+        SelectedWeaponName = "m249";
     }
     
     public virtual void UpdateBuyAndEquipButton() 
@@ -1334,9 +1334,9 @@ public class WeaponScene : MonoBehaviour
     void SetActiveButton()
     {   
         if (GameObject.Find("Scroll List/Mover")) ActiveTransform = GameObject.Find("Scroll List/Mover").transform;
-        if (!ActiveTransform || SeclectedWeaponName == null || !ActiveButton) return;
+        if (!ActiveTransform || SelectedWeaponName == null || !ActiveButton) return;
 
-        Transform instantiatedWeapon = ActiveTransform.FindChild(SeclectedWeaponName + "(Clone)");
+        Transform instantiatedWeapon = ActiveTransform.FindChild(SelectedWeaponName + "(Clone)");
         if (!instantiatedWeapon) return;
         ActiveButton.position = instantiatedWeapon.position + new Vector3(-0.08f,0 , 0.1f);
         ActiveButton.active = true;
@@ -1480,7 +1480,7 @@ public class WeaponScene : MonoBehaviour
                     break;
             }
 
-            // These are the Icons2 prefab names and must match SeclectedWeaponName in the SelectN
+            // These are the Icons2 prefab names and must match SelectedWeaponName in the SelectN
             // for the same index.
             switch (selectedWeapon) 
             {
