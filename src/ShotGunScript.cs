@@ -70,8 +70,4 @@ public class ShotGunScript : MonoBehaviour
         // The shell goes back to the pool two seconds after it is ejected.
         gamePool.KillShotgunBullet(bullet);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -1699,9 +1699,4 @@ public class WeaponScene : MonoBehaviour
 
         SetflashButton(unloadOptionIndex);
     }
-
-    public virtual void Main() 
-    {
-
-    }
 }

@@ -184,8 +184,4 @@ public class ZombieEffectDataSettings : MonoBehaviour
         }
         yield break;
     }
-
-    public virtual void Main()
-    {
-    }
 }
